@@ -1,0 +1,10 @@
+/*
+ * Lists native ad kinds; a custom template is the only kind.
+ */
+namespace GoogleMobileAds.Api
+{
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}

@@ -127,6 +127,8 @@ public class Poutions : MonoBehaviour
         // after ten seconds, and only then do the activation buttons work again.
         if (timer > 0) { timer -= Time.deltaTime; }
         Timer.GetComponentInChildren<Text>().text = timer.ToString("0");
+        GameStats.progresHPBar = HPBar.value;
+        GameStats.progresMPBar = MPBar.value;
     }
     
     IEnumerator AddDamage(int damage)

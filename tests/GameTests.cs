@@ -166,7 +166,7 @@ public class GameTests
     }
 
     [Fact]
-    public void LowHpWarnsOnceIn30SecondsAndDeathCostsGoldAndALevel()
+    public void LowHpWarnsOnceIn30SecondsAndDeathCostsGoldAndALevelIfThereAreAny()
     {
         GameStats.level = 3;
         po.HPBar.value = 0.0805f;
@@ -179,6 +179,12 @@ public class GameTests
         Engine.Frame();
         Assert.Equal(new[] { 300, 2 }, new[] { GameStats.gold, GameStats.level });
         Assert.True(po.HPBar.value > 0.99f);
+        GameStats.gold = 150;
+        GameStats.level = 0;
+        po.HPBar.value = 0.01f;
+        Engine.Frame();
+        Assert.Equal(new[] { 0, 0 }, new[] { GameStats.gold, GameStats.level });
+        Assert.True(po.HPBar.value > 0.99f);
 
         po.HPBar.value = 0.05f;
         Engine.Frame();
@@ -187,17 +193,6 @@ public class GameTests
         po.HPBar.value = 0.05f;
         Engine.Frame();
         Assert.True(panel.statusPanel.activeSelf);
-    }
-
-    [Fact]
-    public void DeathWithLittleGoldAtLevelZeroTakesAllGoldAndKeepsTheLevel()
-    {
-        GameStats.gold = 150;
-        po.HPBar.value = 0.01f;
-        Engine.Press(Engine.Find("FarmButton"));
-        Engine.Frame();
-        Assert.Equal(new[] { 0, 0 }, new[] { GameStats.gold, GameStats.level });
-        Assert.True(po.HPBar.value > 0.99f);
     }
 
     [Fact]

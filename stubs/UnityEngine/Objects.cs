@@ -16,12 +16,9 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            // The copy is active even when the prefab is kept out of play.
+            // The copy of the prefab's own components is active even when the prefab is kept out of play.
             GameObject copy = new GameObject(original.name + "(Clone)");
             foreach (Component c in original.components.Skip(1)) copy.Add(c.Clone());
-            foreach (Transform child in original.transform.children.ToArray())
-                Instantiate(child.gameObject, copy.transform).SetActive(child.gameObject.activeSelf);
-            copy.transform.localScale = original.transform.localScale;
             copy.transform.SetParent(parent);
             return copy;
         }
@@ -81,8 +78,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
         internal Component Clone() => (Component)MemberwiseClone();
     }
 

@@ -33,8 +33,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 30; // Unity's default frame rate on phones
-        public static float time => (float)Engine.now;
-        public static int frameCount => Engine.frames;
     }
 
     public static class Random
@@ -75,7 +73,7 @@ namespace UnityEngine
         public Vector2 size;
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleLeft }
 
     public static class Application
     {

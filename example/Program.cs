@@ -41,7 +41,7 @@ static void Print(Transform node)
     GameObject o = node.gameObject;
     if (!o.activeSelf) return;
     List<string> parts = new List<string>();
-    if (o.GetComponent<Text>() is Text text) parts.Add("\"" + text.text + "\"");
+    if (o.GetComponent<Text>() is Text text) parts.Add("\"" + text.text.ReplaceLineEndings(" ") + "\"");
     if (o.GetComponent<Slider>() is Slider bar) parts.Add(bar.value.ToString("0.000", CultureInfo.InvariantCulture));
     if (o.GetComponent<Button>() is Button button) parts.Add(button.interactable ? "enabled" : "disabled");
     if (o.GetComponent<Image>() is Image image)

@@ -92,8 +92,11 @@ namespace UnityEngine
 
         static MonoBehaviour[] Active() => behaviours.Where(b => b.gameObject.activeInHierarchy).ToArray();
 
-        static void Send(MonoBehaviour b, string message) =>
-            b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)
-                ?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
+        // Calls the script's method of that name, if it has one, with the value if it takes one.
+        internal static void Send(MonoBehaviour b, string message, object value = null)
+        {
+            MethodInfo method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            method?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
+        }
     }
 }

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -65,11 +64,7 @@ namespace UnityEngine
         // Calls the method of that name on every script of this object that has one.
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { value }, null);
-            }
+            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(behaviour, methodName, value);
         }
     }
 

@@ -63,6 +63,7 @@ public class Panel : MonoBehaviour
         if (time >= 300) // показ внутренней рекламы каждые 5 минут
         {
             time = 0;
+            if (ad != null) ad.Destroy();
             ad = new InterstitialAd(gameAd);
             AdRequest request = new AdRequest.Builder().Build();
             ad.LoadAd(request);

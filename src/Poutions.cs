@@ -28,11 +28,11 @@ public class Poutions : MonoBehaviour
     float Check(float actions, Slider prBar)
     {
         // Returns the amount to add. It is 1 when the bar would reach its top, and the Slider then
-        // clamps to its maximum. It is 0 when the bar would reach or pass empty, which leaves the
+        // clamps to its maximum. It is 0 when the bar would pass empty, which leaves the
         // bar as it is. Otherwise it is actions/100. Example: value 0.9 with actions 20 gives 1.1,
         // so 1 is added.
         if(prBar.value + actions/100 >= 1) return 1;
-        else if(prBar.value + actions/100 <= 0) return 0;
+        else if(prBar.value + actions/100 < 0) return 0;
         else return actions/100;
     }
     public void ActionsWithBar(int cost, float actions, Slider prBar)
@@ -126,7 +126,7 @@ public class Poutions : MonoBehaviour
         // Counting stops once timer reaches or passes zero. AddDamage sets it back to exactly 0
         // after ten seconds, and only then do the activation buttons work again.
         if (timer > 0) { timer -= Time.deltaTime; }
-        Timer.GetComponentInChildren<Text>().text = timer.ToString("0");
+        Timer.GetComponentInChildren<Text>(true).text = timer.ToString("0");
         GameStats.progresHPBar = HPBar.value;
         GameStats.progresMPBar = MPBar.value;
     }

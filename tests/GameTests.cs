@@ -279,15 +279,16 @@ public class GameTests
         Tap("MPpoution_0.5");
         Assert.Equal(new[] { 0.37f, 0.25f }, new[] { po.HPBar.value, po.MPBar.value }.Select(v => MathF.Round(v, 2)));
         Tap("MPpoution_0.75");
-        Assert.Equal(0.37f, po.HPBar.value, 3);
+        Tap("HpPoution_50");
+        Assert.Equal(new[] { 0.42f, 0f }, new[] { po.HPBar.value, po.MPBar.value }.Select(v => MathF.Round(v, 2)));
         po.MPBar.value = 1;
         Tap("MPpoution_0.75");
-        Assert.Equal(new[] { 0.62f, 0.02f }, new[] { po.HPBar.value, po.MPBar.value }.Select(v => MathF.Round(v, 2)));
+        Assert.Equal(new[] { 0.67f, 0.02f }, new[] { po.HPBar.value, po.MPBar.value }.Select(v => MathF.Round(v, 2)));
         Tap("HpPoution_250");
         Assert.Equal(450, GameStats.gold);
         GameStats.gold = 40;
         Tap("HpPoution_250");
-        Assert.Equal(new[] { 0.82f, 40f }, new[] { MathF.Round(po.HPBar.value, 2), GameStats.gold });
+        Assert.Equal(new[] { 0.87f, 40f }, new[] { MathF.Round(po.HPBar.value, 2), GameStats.gold });
     }
 
     [Fact]

@@ -60,6 +60,9 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => AdEvents.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
 
         public void Show() => Console.WriteLine("Interstitial " + adUnitId + " shown");
+
+        // A destroyed ad raises no more events.
+        public void Destroy() => OnAdLoaded = null;
     }
 
     public class RewardBasedVideoAd

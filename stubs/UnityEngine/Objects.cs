@@ -58,8 +58,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() =>
-            GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+        // As in Unity, inactive objects are skipped unless includeInactive is set.
+        public T GetComponentInChildren<T>(bool includeInactive = false) => !includeInactive && !activeInHierarchy ? default :
+            GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>(includeInactive)).FirstOrDefault(c => c != null);
 
         // Calls the method of that name on every script of this object that has one.
         public void SendMessage(string methodName, object value = null)

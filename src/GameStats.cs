@@ -143,7 +143,7 @@ public class GameStats : MonoBehaviour
         regenMP_text.text = (regenMP * 100).ToString("0.00");
     }
 
-    private void ShowResistMP()
+    private void ShowResistHP()
     {
         resistHP_text.text = resistHP.ToString("0.00");
     }
@@ -153,12 +153,12 @@ public class GameStats : MonoBehaviour
         ShowDamage();
         ShowGold();
         ShowRegenMP();
-        ShowResistMP();
+        ShowResistHP();
     }
 
     private void Start()
     {
-        StartCoroutine(Savee());
+        StartCoroutine(AutoSave());
     }
 
     private void Save()
@@ -213,7 +213,7 @@ public class GameStats : MonoBehaviour
         PlayerPrefs.SetString("SV", JsonUtility.ToJson(sv));
     }
     // 0.5 сек корутина для автосохранения
-    private IEnumerator Savee()
+    private IEnumerator AutoSave()
     {
         while (true)
         {

@@ -57,7 +57,7 @@ public class Panel : MonoBehaviour
     {
         if (adsTimer)
         {
-            adsImage.fillAmount -= Time.deltaTime / (float)adsTime;
+            adsImage.fillAmount -= Time.deltaTime / adsTime;
         }
         time += Time.deltaTime;
         if (time >= 300) // показ внутренней рекламы каждые 5 минут
@@ -76,10 +76,10 @@ public class Panel : MonoBehaviour
         ShowLevel();
         MobileAds.Initialize(gameId);
 
-        BannerView banner = new BannerView(Panel.banner, AdSize.SmartBanner, AdPosition.Bottom);
-        AdRequest request2 = new AdRequest.Builder().Build();
-        banner.LoadAd(request2);
-        banner.Show();
+        BannerView bannerView = new BannerView(banner, AdSize.SmartBanner, AdPosition.Bottom);
+        AdRequest request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
+        bannerView.Show();
 
         if (!PlayerPrefs.HasKey("SV")) // если человек первый раз запустил игру(отсутствует сохранение), то все вещи ему доступны
         {
@@ -248,7 +248,7 @@ public class Panel : MonoBehaviour
                     GS.gold_text.text = "Золото: " + GameStats.gold.ToString();
                 }
 
-                if ((farmBar.value + GameStats.damage / speedMultu < 1))
+                if (farmBar.value + GameStats.damage / speedMultu < 1)
                 {
                     po.HPBar.value -= GameStats.HPDamage / speedMultu;
                     farmBar.value += GameStats.damage / speedMultu;

@@ -29,34 +29,34 @@ public class Ring : MonoBehaviour
     public void Spawn(float regen, int numberImage)
     { 
         string nameElement = "Ring";
-        GameObject newWearpon = new GameObject(nameElement,  
+        GameObject newRing = new GameObject(nameElement,  
                                             typeof(LayoutElement),
                                             typeof(HorizontalLayoutGroup),
                                             typeof(BoxCollider2D),
                                             typeof(Button),
                                             typeof(OnPointDownUpWearpon));
-        newWearpon.transform.SetParent(content);
-        newWearpon.GetComponent<LayoutElement>().minWidth = ContentSize.contentWidth;
-        newWearpon.GetComponent<LayoutElement>().minHeight = ContentSize.contentHeight;
-        newWearpon.GetComponent<LayoutElement>().layoutPriority = 1;
+        newRing.transform.SetParent(content);
+        newRing.GetComponent<LayoutElement>().minWidth = ContentSize.contentWidth;
+        newRing.GetComponent<LayoutElement>().minHeight = ContentSize.contentHeight;
+        newRing.GetComponent<LayoutElement>().layoutPriority = 1;
         // SetParent keeps world scale by default, which changes localScale under a scaled parent.
         // Resetting it to 1 undoes that change.
-        newWearpon.transform.localScale = new Vector3(1, 1, 1);
+        newRing.transform.localScale = new Vector3(1, 1, 1);
         // The group leaves child sizes alone, so the square sizeDelta given to the image and the
         // text below is kept.
-        newWearpon.GetComponent<HorizontalLayoutGroup>().childControlHeight = false;
-        newWearpon.GetComponent<HorizontalLayoutGroup>().childControlWidth = false;
-        newWearpon.GetComponent<BoxCollider2D>().size = new Vector2(ContentSize.contentWidth, ContentSize.contentHeight);
+        newRing.GetComponent<HorizontalLayoutGroup>().childControlHeight = false;
+        newRing.GetComponent<HorizontalLayoutGroup>().childControlWidth = false;
+        newRing.GetComponent<BoxCollider2D>().size = new Vector2(ContentSize.contentWidth, ContentSize.contentHeight);
 
         GameObject image_GO = new GameObject(nameElement, typeof(Image));
         // numberImage must be a valid index into sprite, here and in the click handler.
         image_GO.GetComponent<Image>().sprite = sprite[numberImage];
-        image_GO.transform.SetParent(newWearpon.transform);
+        image_GO.transform.SetParent(newRing.transform);
         image_GO.transform.localScale = new Vector3(1, 1, 1);
         image_GO.GetComponent<RectTransform>().sizeDelta = new Vector2(ContentSize.contentHeight, ContentSize.contentHeight);
 
         GameObject text_GO = new GameObject(nameElement, typeof(Text));
-        text_GO.transform.SetParent(newWearpon.transform);
+        text_GO.transform.SetParent(newRing.transform);
         text_GO.transform.localScale = new Vector3(1, 1, 1);
         text_GO.GetComponent<RectTransform>().sizeDelta = new Vector2(ContentSize.contentHeight, ContentSize.contentHeight);
         text_GO.GetComponent<Text>().resizeTextForBestFit = true;
@@ -64,7 +64,7 @@ public class Ring : MonoBehaviour
         text_GO.GetComponent<Text>().color = Color.black;
         text_GO.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
         text_GO.GetComponent<Text>().text = "Бонус регенерации маны: " + regen.ToString();
-        newWearpon.GetComponent<Button>().onClick.AddListener(() => 
+        newRing.GetComponent<Button>().onClick.AddListener(() => 
         { 
             // Resetting to the base before adding the bonus makes a new ring replace the previous
             // one instead of stacking with it. Example: regen 2 gives 0.0025 + 0.02 = 0.0225.

@@ -1,5 +1,5 @@
 /*
- * One test a job of JOBS.md, then the rules they rest on: each goes through the scene that
+ * One test for each thing a player does, then the rules it rests on: each goes through the scene that
  * GameScene builds, taps on its named objects and the engine's frames on game time. Every test
  * begins as a new process would, with a save file of its own.
  */
